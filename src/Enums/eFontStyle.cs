@@ -1,0 +1,7 @@
+namespace Solvemex.MS.Common.Enums;
+
+public enum eFontStyle
+{
+    Normal = 1,
+    Bold = 2
+}

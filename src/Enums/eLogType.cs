@@ -1,0 +1,11 @@
+namespace Solvemex.MS.Common.Enums;
+
+public enum eLogType
+{
+    Insert = 1,
+    Update = 2,
+    Delete = 3,
+    Log = 4,
+    Deactive=5,
+    ReportGenerate=6
+}

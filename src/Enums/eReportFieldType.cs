@@ -1,0 +1,7 @@
+namespace Solvemex.MS.Common.Enums;
+
+public enum eReportFieldType
+{
+    RegularField = 1,
+    TemporaryField = 2
+}

@@ -1,0 +1,46 @@
+using Solvemex.MS.Common.Enums;
+using Solvemex.MS.Common.Models.Report;
+
+namespace Solvemex.MS.Common.Helpers
+{
+    public class ReportHelper
+    {
+        /// <summary>
+        /// Null fields get defaults: black text on white, visible, ascending sort, left cells,
+        /// centred header, String type.
+        /// </summary>
+        public static ReportSetting ConvertObject(ReportCustomize objCustomize, int Index)
+        {
+            var objSetting = new ReportSetting { ColumnName = objCustomize.ColumnName };
+            objSetting.FontColor = string.IsNullOrEmpty(objCustomize.FontColor) ? "rgb(0, 0, 0)" : objCustomize.FontColor;
+            objSetting.BackColor = string.IsNullOrEmpty(objCustomize.BackColor) ? "rgb(255,255,255)" : objCustomize.BackColor;
+            objSetting.ColumnShowTitle = string.IsNullOrEmpty(objCustomize.ColumnTitle) ? objCustomize.ColumnName : objCustomize.ColumnTitle;
+            // Only null or 1 shows the column; 0 or any other value hides it.
+            objSetting.IsView = objCustomize.eShowColumn == null || objCustomize.eShowColumn == 1 ? true : false;
+            objSetting.Index = objCustomize.ColumnSrNo ?? Index;
+            objSetting.FontSize = objCustomize.FontSize ?? null;
+            // Only style 2 sets bold.
+            objSetting.IsBold = objCustomize.eFontStyle == 2 ? true : false;
+            objSetting.SortOrder = objCustomize.SortOrder ?? 0;
+            // Casts do not check range; a number outside the enum passes through unchanged.
+            objSetting.SortType = (objCustomize.eSortDirection != null ? (eSortDirection)objCustomize.eSortDirection : eSortDirection.ASC);
+            objSetting.Align = (objCustomize.eAlignment != null ? (eHorizontalAlign)objCustomize.eAlignment : eHorizontalAlign.Left);
+            objSetting.HeaderAlign = (objCustomize.eHeaderAlignment != null ? (eHorizontalAlign)objCustomize.eHeaderAlignment : eHorizontalAlign.Center);
+            objSetting.Width = objCustomize.ColumnWidth ?? 0;
+            objSetting.IsGroup = objCustomize.eGroup == 1 ? true : false;
+            objSetting.GroupOrder = objCustomize.GroupSrNo ?? 0;
+            // Only null or 1 repeats the value on each group.
+            objSetting.IsViewEachGroup = objCustomize.IsPrintOnEachGroup == null || objCustomize.IsPrintOnEachGroup == 1 ? true : false;
+            objSetting.GroupHeaderRowNumber = objCustomize.HeaderRow ?? 0;
+            objSetting.GroupTitleWidth = objCustomize.TitleWidth ?? 0;
+            objSetting.IsNewPage = objCustomize.eNewPageAfter == 1 ? true : false;
+            // A null summary becomes enum value 0.
+            objSetting.SummaryType = (eSummaryOperation)(objCustomize.eSummary ?? 0);
+            objSetting.IsShowInFooter = objCustomize.eGroupSummary == 1 ? true : false;
+            objSetting.IsShowFooterTitle = objCustomize.eSummaryTitle == 1 ? true : false;
+            objSetting.FieldType = (objCustomize.eFieldType != null ? (eReportFieldType)objCustomize.eFieldType : eReportFieldType.String);
+            objSetting.DataFormat = objCustomize.DataFormat;
+            return objSetting;
+        }
+    }
+}
