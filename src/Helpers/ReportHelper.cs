@@ -7,7 +7,7 @@ namespace Solvemex.MS.Common.Helpers
     {
         /// <summary>
         /// Null fields get defaults: black text on white, visible, ascending sort, left cells,
-        /// centred header, String type.
+        /// centred header, regular field type.
         /// </summary>
         public static ReportSetting ConvertObject(ReportCustomize objCustomize, int Index)
         {
@@ -23,7 +23,7 @@ namespace Solvemex.MS.Common.Helpers
             objSetting.IsBold = objCustomize.eFontStyle == 2 ? true : false;
             objSetting.SortOrder = objCustomize.SortOrder ?? 0;
             // Casts do not check range; a number outside the enum passes through unchanged.
-            objSetting.SortType = (objCustomize.eSortDirection != null ? (eSortDirection)objCustomize.eSortDirection : eSortDirection.ASC);
+            objSetting.SortType = (objCustomize.eSortDirection != null ? (eSortDirection)objCustomize.eSortDirection : eSortDirection.Asc);
             objSetting.Align = (objCustomize.eAlignment != null ? (eHorizontalAlign)objCustomize.eAlignment : eHorizontalAlign.Left);
             objSetting.HeaderAlign = (objCustomize.eHeaderAlignment != null ? (eHorizontalAlign)objCustomize.eHeaderAlignment : eHorizontalAlign.Center);
             objSetting.Width = objCustomize.ColumnWidth ?? 0;
@@ -38,7 +38,7 @@ namespace Solvemex.MS.Common.Helpers
             objSetting.SummaryType = (eSummaryOperation)(objCustomize.eSummary ?? 0);
             objSetting.IsShowInFooter = objCustomize.eGroupSummary == 1 ? true : false;
             objSetting.IsShowFooterTitle = objCustomize.eSummaryTitle == 1 ? true : false;
-            objSetting.FieldType = (objCustomize.eFieldType != null ? (eReportFieldType)objCustomize.eFieldType : eReportFieldType.String);
+            objSetting.FieldType = (objCustomize.eFieldType != null ? (eReportFieldType)objCustomize.eFieldType : eReportFieldType.RegularField);
             objSetting.DataFormat = objCustomize.DataFormat;
             return objSetting;
         }

@@ -14,7 +14,7 @@ public class ActiveReportAuthorizeAttribute : Attribute, IAsyncAuthorizationFilt
     public Task OnAuthorizationAsync(AuthorizationFilterContext context)
     {
         StringValues? token = context.HttpContext.Request?.Headers["Authorization"];
-        if (token != null && !string.IsNullOrWhiteSpace(token.ToString()))
+        if (token is not null && !string.IsNullOrWhiteSpace(token.ToString()))
         {
             var jwtToken = JwtHelper.GetJwtToken(token.ToString());
             var principal = AuthenticateJwtToken(jwtToken, out bool isAuthenticated, out bool isPermitted).Result;

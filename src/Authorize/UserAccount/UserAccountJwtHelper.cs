@@ -9,7 +9,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
 {
     public class UserAccountJwtHelper
     {
-        static readonly eProductType ProductType = eProductType.SolravioMS;
+        static readonly eProductType ProductType = eProductType.UserAccount;
         /// <summary>
         /// Issues an access token for this product. Every product helper writes eProductType, and
         /// each one rejects tokens carrying another product's value, even when they share a secret.

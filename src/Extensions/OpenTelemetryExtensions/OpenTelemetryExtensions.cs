@@ -34,7 +34,6 @@ namespace Solvemex.MS.Common.Extensions.OpenTelemetryExtensions
                     .WithTracing(tracing => tracing
                         .AddHttpClientInstrumentation()
                         .AddAspNetCoreInstrumentation()
-                        .AddProcessInstrumentation()
                         .AddEntityFrameworkCoreInstrumentation(x =>
                         {
                             // Records the SQL text and stored procedure names on database spans,

@@ -33,7 +33,7 @@ namespace Solvemex.MS.Common.Extensions.SerilogExtensions
                 };
                 // At most 700 events per batch, sent every second.
                 options.BatchingOptions.BatchSizeLimit = 700;
-                options.BatchingOptions.Period = TimeSpan.FromSeconds(1);
+                options.BatchingOptions.BufferingTimeLimit = TimeSpan.FromSeconds(1);
                 options.BatchingOptions.QueueLimit = 10;
             });
         }
