@@ -1,0 +1,67 @@
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using OpenTelemetry.Metrics;
+using OpenTelemetry.Trace;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
+using Solvemex.MS.Common.Extensions.OpenTelemetryExtensions;
+using Solvemex.MS.Common.Extensions.SerilogExtensions;
+
+namespace Solvemex.MS.Common.Tests;
+
+public class LoggingAndTelemetryTests
+{
+    private class CollectingSink : ILogEventSink
+    {
+        public List<LogEvent> Events { get; } = [];
+        public void Emit(LogEvent logEvent) => Events.Add(logEvent);
+    }
+
+    [Fact]
+    public void LoggerDropsMicrosoftInformationEnrichesAndMasksEmail()
+    {
+        var sink = new CollectingSink();
+        using (var logger = new LoggerConfiguration()
+                   .AddLevelOverride()
+                   .AddLoggingEnrich(new Dictionary<string, string> { ["Service"] = "tests" }, maskSensitiveData: true)
+                   .WriteTo.Sink(sink)
+                   .CreateLogger())
+        {
+            var microsoft = logger.ForContext(Constants.SourceContextPropertyName, "Microsoft.AspNetCore.Mvc");
+            microsoft.Information("dropped");
+            microsoft.Warning("kept");
+            logger.Information("Mail sent to {Address}", "someone@example.com");
+        }
+
+        Assert.Equal(["kept", "Mail sent to {Address}"], sink.Events.Select(e => e.MessageTemplate.Text));
+        Assert.All(sink.Events, e => Assert.Equal("\"tests\"", e.Properties["Service"].ToString()));
+        Assert.DoesNotContain("someone@example.com", sink.Events[1].RenderMessage());
+    }
+
+    private static ServiceProvider BuildTelemetry(string? otlpIngest)
+    {
+        var configuration = new ConfigurationBuilder()
+            .AddInMemoryCollection(new Dictionary<string, string?> { ["OtlpIngest"] = otlpIngest })
+            .Build();
+        var services = new ServiceCollection();
+        services.AddOpenTelemetryExtension(configuration, "tests");
+        return services.BuildServiceProvider();
+    }
+
+    [Fact]
+    public void TelemetryIsRegisteredOnlyWithAnAbsoluteOtlpIngest()
+    {
+        using (var none = BuildTelemetry(null))
+            Assert.Null(none.GetService<TracerProvider>());
+
+        using (var set = BuildTelemetry("http://127.0.0.1:4317"))
+        {
+            Assert.NotNull(set.GetService<TracerProvider>());
+            Assert.NotNull(set.GetService<MeterProvider>());
+        }
+
+        using var bad = BuildTelemetry("not a uri");
+        Assert.Throws<UriFormatException>(() => bad.GetService<TracerProvider>());
+    }
+}
