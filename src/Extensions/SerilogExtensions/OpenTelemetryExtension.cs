@@ -31,10 +31,10 @@ namespace Solvemex.MS.Common.Extensions.SerilogExtensions
                     ["flag"] = true,
                     ["pi"] = 3.14
                 };
-                // At most 700 events per batch, sent every second.
+                // At most 700 events per batch, sent every second; up to 100,000 events wait in the queue.
                 options.BatchingOptions.BatchSizeLimit = 700;
                 options.BatchingOptions.BufferingTimeLimit = TimeSpan.FromSeconds(1);
-                options.BatchingOptions.QueueLimit = 10;
+                options.BatchingOptions.QueueLimit = 100000;
             });
         }
     }
