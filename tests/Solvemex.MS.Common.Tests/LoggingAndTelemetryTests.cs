@@ -3,7 +3,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Server.Kestrel.Core;
 using Microsoft.Extensions.Configuration;
@@ -65,8 +64,7 @@ public class LoggingAndTelemetryTests
             context.Response.AppendTrailer("grpc-status", "0");
         });
         await app.StartAsync();
-        var endPoint = app.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.Server.IServer>()
-            .Features.Get<IServerAddressesFeature>()!.Addresses.Single();
+        var endPoint = app.Urls.Single();
 
         using (var logger = new LoggerConfiguration().AddOpenTelemetryExtension(endPoint, "tests").CreateLogger())
             for (var i = 0; i < 50; i++)
