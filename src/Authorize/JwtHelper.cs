@@ -17,10 +17,10 @@ namespace Solvemex.MS.Common.Authorize
             if (!string.IsNullOrEmpty(token))
             {
                 var searchTerm = "Bearer";
-                var indexOf = token.ToLower().StartsWith(searchTerm.ToLower());
+                var hasBearerPrefix = token.ToLower().StartsWith(searchTerm.ToLower());
                 // Index 7 skips "Bearer" plus one separator character. A bare "Bearer " of exactly
                 // seven characters is returned whole, not as an empty string.
-                if (indexOf && token.Length > 7)
+                if (hasBearerPrefix && token.Length > 7)
                 {
                     return token[7..];
                 }
@@ -64,9 +64,9 @@ namespace Solvemex.MS.Common.Authorize
             }
             foreach (int neededClaim in validClaimsList)
             {
-                var claims = claimsPrincipal.Claims.FirstOrDefault(c => c.Type.Equals(ClaimTitle) && c.Value.Equals(neededClaim.ToString()));
+                var claim = claimsPrincipal.Claims.FirstOrDefault(c => c.Type.Equals(ClaimTitle) && c.Value.Equals(neededClaim.ToString()));
 
-                if (claims is not null)
+                if (claim is not null)
                     return true;
             }
             return false;
@@ -99,7 +99,7 @@ namespace Solvemex.MS.Common.Authorize
             {
                 var tokenHandler = new JwtSecurityTokenHandler();
 
-                var principle = tokenHandler.ValidateToken(token, new TokenValidationParameters()
+                var principal = tokenHandler.ValidateToken(token, new TokenValidationParameters()
                 {
                     IssuerSigningKey = GetKey(SecretKey),
                     ValidIssuer = Issuer,
@@ -113,7 +113,7 @@ namespace Solvemex.MS.Common.Authorize
                 }, out SecurityToken validatedToken);
 
 
-                return (principle, validatedToken as JwtSecurityToken);
+                return (principal, validatedToken as JwtSecurityToken);
             }
             catch (ArgumentException)
             {

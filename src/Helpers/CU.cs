@@ -23,10 +23,10 @@ namespace Solvemex.MS.Common.Helpers
         /// </summary>
         public static string? GetEnumDescription(this Enum enumValue)
         {
-            var fieldInfo = enumValue.GetType();
-            var memInfo = fieldInfo?.GetMember(enumValue.ToString());
-            var attributes = memInfo?.FirstOrDefault();
-            var descriptionAttribute = attributes?.GetCustomAttribute<DescriptionAttribute>();
+            var enumType = enumValue.GetType();
+            var memberInfos = enumType?.GetMember(enumValue.ToString());
+            var memberInfo = memberInfos?.FirstOrDefault();
+            var descriptionAttribute = memberInfo?.GetCustomAttribute<DescriptionAttribute>();
 
             return descriptionAttribute?.Description;
         }

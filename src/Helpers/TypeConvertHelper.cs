@@ -118,9 +118,9 @@ namespace Solvemex.MS.Common.Helpers
             try
             {
                 // Needs at least six comma parts; any further parts are ignored.
-                var d = Value!.Split([","], StringSplitOptions.None);
+                var parts = Value!.Split([","], StringSplitOptions.None);
 
-                return new DateTime(int.Parse(d[0]), int.Parse(d[1]), int.Parse(d[2]), int.Parse(d[3]), int.Parse(d[4]), int.Parse(d[5]));
+                return new DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));
             }
             catch
             {
@@ -133,9 +133,9 @@ namespace Solvemex.MS.Common.Helpers
             try
             {
                 // Reached only after the other forms fail; reads the first three comma parts.
-                var d = Value!.Split([","], StringSplitOptions.None);
+                var parts = Value!.Split([","], StringSplitOptions.None);
 
-                return new DateTime(int.Parse(d[0]), int.Parse(d[1]), int.Parse(d[2]));
+                return new DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]));
             }
             catch
             {
@@ -161,8 +161,8 @@ namespace Solvemex.MS.Common.Helpers
             {
                 // Splits on '-', '/' or space and reads day, month, year; a time after a space is
                 // ignored.
-                var temp = Value!.Split(['-', '/', ' ']);
-                return new DateTime(int.Parse(temp[2]), int.Parse(temp[1]), int.Parse(temp[0]));
+                var parts = Value!.Split(['-', '/', ' ']);
+                return new DateTime(int.Parse(parts[2]), int.Parse(parts[1]), int.Parse(parts[0]));
             }
             catch
             {

@@ -16,7 +16,7 @@ namespace Solvemex.MS.Common.Authorize.TaskProject
         public static string GenerateAccessToken(int UserId, DateTime ExpireTime, int OrganizationId, int CompanyId, List<int> AllowedCompany, int UserRole, List<int> Claims, string SecretKey, string Issuer, string Audience)
         {
 
-            var SecurityToken = new JwtSecurityToken(
+            var jwtSecurityToken = new JwtSecurityToken(
                 Issuer,
                 Audience,
                 JwtHelper.GetClaim(),
@@ -24,15 +24,15 @@ namespace Solvemex.MS.Common.Authorize.TaskProject
                 ExpireTime,
                 new Microsoft.IdentityModel.Tokens.SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
 
-            SecurityToken.Payload["eProductType"] = (int)ProductType;
-            SecurityToken.Payload["userId"] = UserId;
-            SecurityToken.Payload["organizationId"] = OrganizationId;
-            SecurityToken.Payload["companyId"] = CompanyId;
-            SecurityToken.Payload["allowedCompany"] = AllowedCompany ?? new List<int>();
-            SecurityToken.Payload["userRole"] = UserRole;
-            SecurityToken.Payload["claims"] = Claims ?? [];
+            jwtSecurityToken.Payload["eProductType"] = (int)ProductType;
+            jwtSecurityToken.Payload["userId"] = UserId;
+            jwtSecurityToken.Payload["organizationId"] = OrganizationId;
+            jwtSecurityToken.Payload["companyId"] = CompanyId;
+            jwtSecurityToken.Payload["allowedCompany"] = AllowedCompany ?? new List<int>();
+            jwtSecurityToken.Payload["userRole"] = UserRole;
+            jwtSecurityToken.Payload["claims"] = Claims ?? [];
 
-            return new JwtSecurityTokenHandler().WriteToken(SecurityToken);
+            return new JwtSecurityTokenHandler().WriteToken(jwtSecurityToken);
         }
 
         /// <summary>

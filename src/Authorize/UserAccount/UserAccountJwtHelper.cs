@@ -23,7 +23,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
             // into the payload as arrays.
             claims.Add(new Claim("lstUserProduct", JsonSerializer.Serialize(lstUserProduct), "JSON"));
 
-            var SecurityToken = new JwtSecurityToken(
+            var jwtSecurityToken = new JwtSecurityToken(
                 Issuer,
                 Audience,
                 claims,
@@ -31,19 +31,19 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
                 ExpireTime,
                 new SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
 
-            SecurityToken.Payload["eProductType"] = (int)ProductType;
-            SecurityToken.Payload["userId"] = UserId;
-            SecurityToken.Payload["organizationId"] = OrganizationId;
-            SecurityToken.Payload["companyId"] = CompanyId;
-            SecurityToken.Payload["yearId"] = YearId;
-            SecurityToken.Payload["eBusinessType"] = BusinessType;
-            SecurityToken.Payload["eUserDesignation"] = UserDesignation;
+            jwtSecurityToken.Payload["eProductType"] = (int)ProductType;
+            jwtSecurityToken.Payload["userId"] = UserId;
+            jwtSecurityToken.Payload["organizationId"] = OrganizationId;
+            jwtSecurityToken.Payload["companyId"] = CompanyId;
+            jwtSecurityToken.Payload["yearId"] = YearId;
+            jwtSecurityToken.Payload["eBusinessType"] = BusinessType;
+            jwtSecurityToken.Payload["eUserDesignation"] = UserDesignation;
             // Null lists are written as empty arrays so readers always find the key.
-            SecurityToken.Payload["lstAllowDesignation"] = lstAllowDesignation ?? [];
-            SecurityToken.Payload["lstAllowDepartment"] = lstAllowDepartment ?? [];
-            SecurityToken.Payload["claims"] = Claims ?? [];
+            jwtSecurityToken.Payload["lstAllowDesignation"] = lstAllowDesignation ?? [];
+            jwtSecurityToken.Payload["lstAllowDepartment"] = lstAllowDepartment ?? [];
+            jwtSecurityToken.Payload["claims"] = Claims ?? [];
 
-            return new JwtSecurityTokenHandler().WriteToken(SecurityToken);
+            return new JwtSecurityTokenHandler().WriteToken(jwtSecurityToken);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
         public static string GenerateRefreshToken(int UserId, DateTime ExpireTime, string SecretKey, string Issuer, string Audience)
         {
 
-            var SecurityToken = new JwtSecurityToken(
+            var jwtSecurityToken = new JwtSecurityToken(
               Issuer,
               Audience,
               claims: JwtHelper.GetClaim(),
@@ -61,9 +61,9 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
               ExpireTime,
               new SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
 
-            SecurityToken.Payload["userId"] = UserId;
+            jwtSecurityToken.Payload["userId"] = UserId;
 
-            return new JwtSecurityTokenHandler().WriteToken(SecurityToken);
+            return new JwtSecurityTokenHandler().WriteToken(jwtSecurityToken);
         }
 
         /// <summary>
