@@ -1,4 +1,3 @@
-using Solvemex.MS.Common.Abstractions;
 using System.Net;
 using System.Text.Json.Serialization;
 

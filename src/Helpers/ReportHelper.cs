@@ -16,28 +16,28 @@ namespace Solvemex.MS.Common.Helpers
             objSetting.BackColor = string.IsNullOrEmpty(objCustomize.BackColor) ? "rgb(255,255,255)" : objCustomize.BackColor;
             objSetting.ColumnShowTitle = string.IsNullOrEmpty(objCustomize.ColumnTitle) ? objCustomize.ColumnName : objCustomize.ColumnTitle;
             // Only null or 1 shows the column; 0 or any other value hides it.
-            objSetting.IsView = objCustomize.eShowColumn == null || objCustomize.eShowColumn == 1 ? true : false;
+            objSetting.IsView = objCustomize.eShowColumn == null || objCustomize.eShowColumn == 1;
             objSetting.Index = objCustomize.ColumnSrNo ?? Index;
-            objSetting.FontSize = objCustomize.FontSize ?? null;
+            objSetting.FontSize = objCustomize.FontSize;
             // Only style 2 sets bold.
-            objSetting.IsBold = objCustomize.eFontStyle == 2 ? true : false;
+            objSetting.IsBold = objCustomize.eFontStyle == 2;
             objSetting.SortOrder = objCustomize.SortOrder ?? 0;
             // Casts do not check range; a number outside the enum passes through unchanged.
             objSetting.SortType = (objCustomize.eSortDirection != null ? (eSortDirection)objCustomize.eSortDirection : eSortDirection.Asc);
             objSetting.Align = (objCustomize.eAlignment != null ? (eHorizontalAlign)objCustomize.eAlignment : eHorizontalAlign.Left);
             objSetting.HeaderAlign = (objCustomize.eHeaderAlignment != null ? (eHorizontalAlign)objCustomize.eHeaderAlignment : eHorizontalAlign.Center);
             objSetting.Width = objCustomize.ColumnWidth ?? 0;
-            objSetting.IsGroup = objCustomize.eGroup == 1 ? true : false;
+            objSetting.IsGroup = objCustomize.eGroup == 1;
             objSetting.GroupOrder = objCustomize.GroupSrNo ?? 0;
             // Only null or 1 repeats the value on each group.
-            objSetting.IsViewEachGroup = objCustomize.IsPrintOnEachGroup == null || objCustomize.IsPrintOnEachGroup == 1 ? true : false;
+            objSetting.IsViewEachGroup = objCustomize.IsPrintOnEachGroup == null || objCustomize.IsPrintOnEachGroup == 1;
             objSetting.GroupHeaderRowNumber = objCustomize.HeaderRow ?? 0;
             objSetting.GroupTitleWidth = objCustomize.TitleWidth ?? 0;
-            objSetting.IsNewPage = objCustomize.eNewPageAfter == 1 ? true : false;
+            objSetting.IsNewPage = objCustomize.eNewPageAfter == 1;
             // A null summary becomes enum value 0.
             objSetting.SummaryType = (eSummaryOperation)(objCustomize.eSummary ?? 0);
-            objSetting.IsShowInFooter = objCustomize.eGroupSummary == 1 ? true : false;
-            objSetting.IsShowFooterTitle = objCustomize.eSummaryTitle == 1 ? true : false;
+            objSetting.IsShowInFooter = objCustomize.eGroupSummary == 1;
+            objSetting.IsShowFooterTitle = objCustomize.eSummaryTitle == 1;
             objSetting.FieldType = (objCustomize.eFieldType != null ? (eReportFieldType)objCustomize.eFieldType : eReportFieldType.RegularField);
             objSetting.DataFormat = objCustomize.DataFormat;
             return objSetting;

@@ -39,7 +39,7 @@ public class ActiveReportJwtHelper
     public static ActiveReportJwtPayload GetAccessPayload(string token, string SecretKey, string Issuer,
         string Audience)
     {
-        var (principal, jwtSecurityToken) =
+        var (_, jwtSecurityToken) =
             JwtHelper.GetPrincipalAndPayload(JwtHelper.GetJwtToken(token), SecretKey, Issuer, Audience);
 
         if (IsValidToken(jwtSecurityToken, out var jwtPayload))

@@ -22,7 +22,7 @@ namespace Solvemex.MS.Common.Authorize.TaskProject
                 JwtHelper.GetClaim(),
                 DateTime.UtcNow,
                 ExpireTime,
-                new Microsoft.IdentityModel.Tokens.SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
+                new SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
 
             jwtSecurityToken.Payload["eProductType"] = (int)ProductType;
             jwtSecurityToken.Payload["userId"] = UserId;
@@ -54,9 +54,7 @@ namespace Solvemex.MS.Common.Authorize.TaskProject
             {
                 // Maps the payload only; the token must have been validated beforehand, since this
                 // overload checks no signature.
-                var payload = JsonSerializer.Deserialize<TaskJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
-                
-                return payload;
+                return JsonSerializer.Deserialize<TaskJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
             }
             return null;
         }

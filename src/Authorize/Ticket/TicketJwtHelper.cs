@@ -21,7 +21,7 @@ namespace Solvemex.MS.Common.Authorize.Ticket
                 JwtHelper.GetClaim(),
                 DateTime.UtcNow,
                 ExpireTime,
-                new Microsoft.IdentityModel.Tokens.SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
+                new SigningCredentials(JwtHelper.GetKey(SecretKey), SecurityAlgorithms.HmacSha256));
 
             jwtSecurityToken.Payload["eProductType"] = (int)ProductType;
             jwtSecurityToken.Payload["userId"] = UserId;
@@ -54,9 +54,7 @@ namespace Solvemex.MS.Common.Authorize.Ticket
             {
                 // The token's signature and lifetime are not checked in this overload; it only
                 // maps the payload of an already parsed token.
-                var payload = JsonSerializer.Deserialize<TicketJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
-                
-                return payload;
+                return JsonSerializer.Deserialize<TicketJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
             }
             return null;
         }

@@ -72,8 +72,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
         /// </summary>
         public static UserAccountJwtPayload? GetAccessPayload(string token, string SecretKey, string Issuer, string Audience)
         {
-            var token_ = JwtHelper.GetJwtToken(token);
-            var (_, jwtSecurityToken) = JwtHelper.GetPrincipalAndPayload(token_, SecretKey, Issuer, Audience);
+            var (_, jwtSecurityToken) = JwtHelper.GetPrincipalAndPayload(JwtHelper.GetJwtToken(token), SecretKey, Issuer, Audience);
 
             if (IsValidToken(jwtSecurityToken, out var payload))
                 return payload;
@@ -86,9 +85,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
             {
                 // Round-trips the payload through JSON so the claim names map onto the
                 // JsonPropertyName attributes below.
-                var payload = JsonSerializer.Deserialize<UserAccountJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
-                
-                return payload;
+                return JsonSerializer.Deserialize<UserAccountJwtPayload>(jwtSecurityToken.Payload.SerializeToJson());
             }
             return null;
         }
@@ -100,9 +97,7 @@ namespace Solvemex.MS.Common.Authorize.UserAccount
         {
             var (_, jwtSecurityToken) = JwtHelper.GetPrincipalAndPayload(JwtHelper.GetJwtToken(token), SecretKey, Issuer, Audience);
 
-            var payload = jwtSecurityToken == null ? null : JsonSerializer.Deserialize<UserAccountJwtRefreshPayload>(jwtSecurityToken.Payload.SerializeToJson());
-
-            return payload;
+            return jwtSecurityToken == null ? null : JsonSerializer.Deserialize<UserAccountJwtRefreshPayload>(jwtSecurityToken.Payload.SerializeToJson());
         }
 
         public static bool IsValidToken(JwtSecurityToken? jwtSecurityToken, out UserAccountJwtPayload? payload)
